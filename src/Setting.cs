@@ -173,6 +173,20 @@ public class Setting : MonoBehaviour {
 	
 	public static IEnumerator InitCoroutine(){
 
+		if( !PlayerPrefs.HasKey( "version" ) )
+		{
+			setDefaultSetting();
+		}
+		else
+		{
+			isMusic = PlayerPrefs.GetString("music") == "1";
+			isSound = PlayerPrefs.GetString("sound") == "1";
+			isFirstPlay = PlayerPrefs.GetString("firstplay") == "1";
+			isLowEnergy = PlayerPrefs.GetString("lowenergy") == "1";
+			isNoSleep = PlayerPrefs.GetString("nosleep") == "1";
+			isPush = PlayerPrefs.GetString("push") == "1";
+		}
+
 		isInitialized = true;
 		
 		yield return null;

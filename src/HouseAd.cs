@@ -1,0 +1,9 @@
+using Brilalia;
+
+public class HouseAd : RTPopup
+{
+	public void OpenHouseAd()
+	{
+		gameObject.SetActive(true);
+	}
+}
