@@ -399,10 +399,7 @@ public class BoardManager : MonoBehaviour
         if (card8) { Cards[7].IsEmpty = true; }
         if (card9) { Cards[8].IsEmpty = true; }
 
-        // Cell 9 is not part of this test, so a clear touching only the bottom-right cell plays no
-        // sound and starts no quest. Any line through that cell also clears another cell, so this
-        // case needs another path.
-        if (card1 || card2 || card3 || card4 || card5 || card6 || card7 || card8)
+        if (card1 || card2 || card3 || card4 || card5 || card6 || card7 || card8 || card9)
         {
             SoundManager.instance.PlaySingle(popSound, 1f, 1f);
 

@@ -34,7 +34,7 @@ public class RTShareManager : MonoBehaviour
 	public void CaptureTargetScreen(int x, int y, int width, int height, bool isWriteToRawImage = true, bool isWriteToFile = false)
     {
 		nowCapturing = true;
-		StartCoroutine(RenderToTexture(width, height, uitextureRawImage, false, true));
+		StartCoroutine(RenderToTexture(width, height, uitextureRawImage, isWriteToRawImage, isWriteToFile));
     }
 
 	/// <summary>
