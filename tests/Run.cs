@@ -26,7 +26,10 @@ static class Run
 		PurchaserManager.instance = null;
 		RTGameCenter.instance = null;
 		Setting.isInitialized = false;
-		if (!sameFolder) Application.persistentDataPath = Directory.CreateTempSubdirectory("game-test").FullName;
+		if (!sameFolder) {
+			if (last != null) Directory.Delete(Application.persistentDataPath, true);
+			Application.persistentDataPath = Directory.CreateTempSubdirectory("game-test").FullName;
+		}
 		Console.SetOut(printed = new StringWriter());
 		last = new GameScene();
 		return last.Load();
