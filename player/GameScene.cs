@@ -212,12 +212,17 @@ public class GameScene
 	public string Press(string command)
 	{
 		string said = null;
+		// Of the buttons with that name, the one drawn on top (last in scene order) takes the touch.
+		Button onTop = buttons.Where(b => b.name == command && b.button.gameObject.activeInHierarchy && b.button.interactable)
+			.Select(b => b.button).LastOrDefault();
 		if (command == "esc") {
 			Engine.PressKey(KeyCode.Escape);
-		} else if (buttons.All(b => b.name != command)) {
-			said = "unknown command '" + command + "'; " + Commands;
-		} else if (!buttons.Where(b => b.name == command && b.button.gameObject.activeInHierarchy && b.button.interactable).Select(b => b.button).LastOrDefault()?.Click() ?? true) {
+		} else if (onTop != null) {
+			onTop.Click();
+		} else if (buttons.Any(b => b.name == command)) {
 			said = "'" + command + "' is not on screen";
+		} else {
+			said = "unknown command '" + command + "'; " + Commands;
 		}
 		Engine.RunUntilIdle();
 		return said;
