@@ -68,6 +68,7 @@ public class RTShareManager : MonoBehaviour
         // ReadPixels copies from whichever render texture is active.
         RenderTexture.active = rt;
     
+		if (screenShot != null) Destroy(screenShot);
 		screenShot = new Texture2D(targetWidth, targetHeight, TextureFormat.ARGB32, false);
 		screenShot.ReadPixels(new Rect(0, 0, renderSizeWidth, renderSizeHeight), 0, 0);
 		screenShot.Apply();
@@ -75,6 +76,7 @@ public class RTShareManager : MonoBehaviour
         if(isWriteToRawImage)
         {
             uitextureRawImage.texture = screenShot;
+            Destroy(rawImageRenderTexture);
         }
 
         if(isWriteToFile)
@@ -89,7 +91,7 @@ public class RTShareManager : MonoBehaviour
         gameCamera.targetTexture = null;
         uiCamera.targetTexture = null;
         Destroy(rt);
-		// screenShot is kept for OnShareButton; only the temporary target is destroyed.
+		// screenShot is kept for OnShareButton until the next capture replaces it.
 		nowCapturing = false;
 		yield return 0;
     }

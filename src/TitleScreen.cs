@@ -11,6 +11,7 @@ public class TitleScreen : MonoBehaviour {
 		
 		if (lockButton)
 			return;
+		lockButton = true;
 
 		// Rebind resets the Animator so the state starts from its first frame.
 		ani.Rebind();

@@ -36,6 +36,19 @@ public class JobTests
 	}
 
 	[Fact]
+	public void TappingStartAgainWhileTheTitleClosesStartsNoSecondGame()
+	{
+		GameScene scene = Run.Start();
+		TitleScreen title = scene.ui.titleMenu.GetComponent<TitleScreen>();
+		title.btnStartGame();
+		scene.board.Cards[4].btnPlaceCard();
+		title.btnStartGame();
+		Engine.RunUntilIdle();
+
+		Assert.NotEqual("", scene.Cell(4));
+	}
+
+	[Fact]
 	public void PlacingACardFillsAnEmptyCellDrawsANextNumberAndSpendsAQuestTurn()
 	{
 		GameScene scene = Run.Game();
