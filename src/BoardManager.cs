@@ -129,8 +129,7 @@ public class BoardManager : MonoBehaviour
         int scoreDifficulty = (score + 50) / GameManager.instance.cutDifficulty;
         // The upper argument is capped at 8. For example min 1, max 5 and a score difficulty of 4
         // gives 9, so 8 is passed instead.
-        int t = RTRandom.RandomRangeInt(min, (max + scoreDifficulty >= 8) ? 8 : max + scoreDifficulty);
-        return t;
+        return RTRandom.RandomRangeInt(min, (max + scoreDifficulty >= 8) ? 8 : max + scoreDifficulty);
     }
 
     public void TurnEnd()

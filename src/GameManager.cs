@@ -61,7 +61,7 @@ public class GameManager : MonoBehaviour {
 			instance = this;
 			gameMode = Brilalia.GameMode.kResourceLoad;
 			// DateTime ticks are reduced into the positive int range before seeding.
-			Brilalia.RTRandom.InitSeed((int)(System.DateTime.Now.Ticks%2147483647));
+			Brilalia.RTRandom.InitSeed((int)(System.DateTime.Now.Ticks%int.MaxValue));
 		} else {
 			Destroy(gameObject);
 			return;

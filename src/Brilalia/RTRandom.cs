@@ -16,7 +16,7 @@ namespace Brilalia
 	        m_z = 987654321;
 	    }
 		
-	    private static int mask = (int)-1;
+	    private static int mask = -1;
 	
 	    public static double Random()
 	    {
